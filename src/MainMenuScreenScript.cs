@@ -52,11 +52,11 @@ public class MainMenuScreenScript : MonoBehaviour
 		}
 
 		//Restore purchases to validate receipts
-		if(ValPlayerPrefs.GetInt("First Boot", 0) == 0)
+		if(EncPlayerPrefs.GetInt("First Boot", 0) == 0)
 		{
 			Unibiller.restoreTransactions();
-			ValPlayerPrefs.SetInt("First Boot", 1);
-			ValPlayerPrefs.Save();
+			EncPlayerPrefs.SetInt("First Boot", 1);
+			EncPlayerPrefs.Save();
 		}
 			
 		if(firstLaunch)

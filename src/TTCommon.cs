@@ -3,9 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
-using ValuxRT;
-using ValuxEditor;
 using TabTale.Plugins.PSDK;
 
 [RequireComponent(typeof(AudioSource))]
@@ -105,9 +102,9 @@ public class TTCommon : MonoBehaviour {
 		
 		// The launch count goes up once per Awake and is saved at once, so it survives a crash
 		// later in the session.
-		int launchCount = ValPlayerPrefs.GetInt(kLaunchCount);
-		ValPlayerPrefs.SetInt(kLaunchCount, ++launchCount);
-		ValPlayerPrefs.Save();
+		int launchCount = EncPlayerPrefs.GetInt(kLaunchCount);
+		EncPlayerPrefs.SetInt(kLaunchCount, ++launchCount);
+		EncPlayerPrefs.Save();
 		
 		// The app shelf plays its clips through this source.
 		if (gameObject.GetComponent<AudioSource>() == null) {

@@ -1,0 +1,41 @@
+// Stand-in for the local notifications plug-in: notifications are printed and kept pending by id.
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using UnityEngine;
+
+public class PendingNotification
+{
+	public int Id { get; internal set; }
+	public long DelaySeconds { get; internal set; }
+	public DateTime FireTime { get; internal set; }
+	public string Title { get; internal set; }
+	public string Message { get; internal set; }
+}
+
+public static class LocalNotification
+{
+	static readonly SortedDictionary<int, PendingNotification> pending = new SortedDictionary<int, PendingNotification>();
+
+	/// <summary>
+	/// What is pending, by id (for tests).
+	/// </summary>
+	public static readonly IReadOnlyDictionary<int, PendingNotification> Pending = new ReadOnlyDictionary<int, PendingNotification>(pending);
+
+	static LocalNotification()
+	{
+		Engine.OnReset += () => pending.Clear();
+	}
+
+	public static void SendNotification(int id, long delaySeconds, string title, string message, Color color, bool sound, bool vibrate, bool lights, string bigIcon)
+	{
+		DateTime fireTime = DateTime.Now.AddSeconds(delaySeconds);
+		pending[id] = new PendingNotification { Id = id, DelaySeconds = delaySeconds, FireTime = fireTime, Title = title, Message = message };
+		Engine.Print("[notification] " + id + " at " + fireTime.ToString("yyyy-MM-dd HH:mm") + " (in " + delaySeconds + " s): " + title + ": " + message);
+	}
+
+	public static void CancelNotification(int id)
+	{
+		pending.Remove(id);
+	}
+}

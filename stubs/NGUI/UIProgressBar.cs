@@ -1,0 +1,17 @@
+// Stand-in for NGUI's UIProgressBar and UISlider: a value kept between 0 and 1.
+using UnityEngine;
+
+public class UIProgressBar : MonoBehaviour
+{
+	[SerializeField] float mValue;
+
+	public float value
+	{
+		get { return mValue; }
+		set { mValue = Mathf.Clamp01(value); }
+	}
+}
+
+public class UISlider : UIProgressBar
+{
+}
