@@ -16,6 +16,8 @@ public static class Host
 			if (!Run(line))
 				break;
 		}
+		// Unity writes PlayerPrefs to disk when the player quits.
+		PlayerPrefs.Save();
 	}
 
 	/// <summary>A fresh engine with the game's scenes; scene 0 loads and the player runs a second.</summary>
