@@ -51,8 +51,8 @@ public class GameplayUIController : MonoBehaviour
 
     /// <summary>
     /// Back key: after the act ends it skips the video offer; otherwise a time scale of 1 means
-    /// nothing is paused, so it opens pause, and any other scale closes whichever of pause or store
-    /// is showing.
+    /// nothing is paused, so it opens pause, and any other scale closes whichever of pause or the
+    /// moves offer is showing.
     /// </summary>
     void Update()
     {
@@ -81,7 +81,7 @@ public class GameplayUIController : MonoBehaviour
                         }
                         else
                         {
-                            StoreScreenScript.instance.OnBackButtonClicked();
+                            UnlockMovesPopup.instance.CloseButtonClicked();
                         }
                     }
                 }

@@ -28,7 +28,7 @@ public abstract class GameTest : IDisposable
 	}
 
 	/// <summary>The scripts' statics, as a new process has them (Unity's domain reload).</summary>
-	static void RestoreStatics()
+	protected static void RestoreStatics()
 	{
 		if (firstValues == null)
 		{
