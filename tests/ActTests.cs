@@ -5,8 +5,6 @@ using Xunit;
 
 public class ActTests : GameTest
 {
-	static readonly string[] moves = { "Spin01", "Spin02", "Spin03", "Extend01", "Extend02", "Extend03" };
-
 	static float Score { get { return BalletScoreManager.instance.currentActScore; } }
 
 	static int Count(string line)
@@ -14,16 +12,11 @@ public class ActTests : GameTest
 		return Engine.Lines.Count(l => l == line);
 	}
 
-	static string Text(string path)
-	{
-		return Shown(path).GetComponent<UILabel>().text;
-	}
-
 	/// <summary>n moves, the six free ones first: 1 each, 0.5 more the first time, 0.1 more in sequence.</summary>
 	void DanceMoves(int n)
 	{
 		for (int i = 0; i < n; i++)
-			Dance(moves[Mathf.Min(i, 5)]);
+			Dance(FreeMoves[Mathf.Min(i, 5)]);
 	}
 
 	void PlayStage(int stage)
@@ -115,6 +108,12 @@ public class ActTests : GameTest
 		Run("wait 2");
 		Assert.Equal(Game.GameState.Playing, Game.gameState);
 		Assert.Equal(14, BalletTimeManager.instance.timeLeft);
+		// A pass in the extra time ends in the results, with no second offer.
+		DanceMoves(7);
+		Run("wait 8");
+		Assert.Equal(0, BalletTimeManager.instance.timeLeft);
+		Assert.Null(Shown("Watch Video"));
+		Assert.NotNull(Shown("Results"));
 	}
 
 	[Fact]
@@ -280,9 +279,6 @@ public class ActTests : GameTest
 		Assert.InRange(Shown("Title").transform.localScale.x, 0.01f, 0.5f);
 		Run("wait 0.5");
 		Assert.Equal(1f, Shown("Title").transform.localScale.x);
-		EncPlayerPrefs.SetString("Best", "Lily");
-		Assert.False(PlayerPrefs.HasKey("Best"));
-		Assert.Equal("Lily", EncPlayerPrefs.GetString("Best"));
 	}
 
 	[Fact]

@@ -73,9 +73,17 @@ public abstract class GameTest : IDisposable
 			Host.Run(command);
 	}
 
+	/// <summary>The moves that need no purchase.</summary>
+	protected static readonly string[] FreeMoves = { "Spin01", "Spin02", "Spin03", "Extend01", "Extend02", "Extend03" };
+
 	protected static GameObject Shown(string path)
 	{
 		return Host.Find(path);
+	}
+
+	protected static string Text(string path)
+	{
+		return Shown(path).GetComponent<UILabel>().text;
 	}
 
 	protected static bool Printed(string text)

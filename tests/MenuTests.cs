@@ -12,11 +12,6 @@ public class MenuTests : GameTest
 		return Shown(path).GetComponent<UISprite>().spriteName;
 	}
 
-	static string Text(string path)
-	{
-		return Shown(path).GetComponent<UILabel>().text;
-	}
-
 	static string Date(double seconds)
 	{
 		return DateTime.Now.AddSeconds(seconds).ToBinary().ToString(CultureInfo.InvariantCulture);
@@ -39,7 +34,7 @@ public class MenuTests : GameTest
 		if (stage > 0)
 			Run("tap Proceed", "wait 0.5", "tap 30 Sec", "wait 0.5");
 		Run("wait 2.5");
-		Dance(Enumerable.Range(0, 24).Select(i => new[] { "Spin01", "Spin02", "Spin03", "Extend01", "Extend02", "Extend03" }[i % 6]).ToArray());
+		Dance(Enumerable.Range(0, 24).Select(i => FreeMoves[i % 6]).ToArray());
 		Run("wait 45", "tap Results/Home", "wait 1.5");
 	}
 

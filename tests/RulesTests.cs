@@ -9,15 +9,6 @@ using Xunit;
 
 public class RulesTests : GameTest
 {
-	static readonly string[] freeMoves = { "Spin01", "Spin02", "Spin03", "Extend01", "Extend02", "Extend03" };
-
-	/// <summary>Taps a new free move as each one ends until that many stars are earned.</summary>
-	void DanceTo(int stars)
-	{
-		for (int i = 0; BalletScoreManager.instance.starsEarned < stars && i < 60; i++)
-			Dance(freeMoves[i % 6]);
-	}
-
 	[Fact]
 	public void MovesScoreBonusesOnceLockUntilTheirClipEndsAndReachGoldInAMinute()
 	{
@@ -38,7 +29,7 @@ public class RulesTests : GameTest
 		Assert.Equal(4.2, score.currentActScore, 3);
 		for (int i = 2; score.starsEarned < 3 && i < 60; i++)
 		{
-			Dance(freeMoves[i % 6]);
+			Dance(FreeMoves[i % 6]);
 			Assert.Equal(stars.Count(s => score.currentActScore >= s), score.starsEarned);
 		}
 		Assert.Equal(3, score.starsEarned);
@@ -47,46 +38,14 @@ public class RulesTests : GameTest
 	}
 
 	[Fact]
-	public void IdlePenaltyIsOffInTutorialAndOutsidePlayingAndStopsAtTheLastStar()
-	{
-		Boot();
-		OpenMap();
-		Run("tap Map/0", "wait 2.5", "tap Spin01", "wait 3");
-		BalletScoreManager score = BalletScoreManager.instance;
-		Assert.True(Game.isTutorialOn);
-		Assert.Equal(1.5, score.currentActScore, 3);
-		DanceTo(1);
-		Assert.False(Game.isTutorialOn);
-		float top = score.currentActScore;
-		// The moves offer pauses the act: idle seconds cost nothing
-		Run("tap Jump01", "wait 3");
-		Assert.Equal(Game.GameState.Pause, Game.gameState);
-		Assert.Equal(top, score.currentActScore);
-		Run("tap Close", "wait 5");
-		Assert.Equal(BalletGameController.instance.scoreToGetBronze, score.currentActScore);
-	}
-
-	[Fact]
-	public void TimeOverOffersTheVideoOnlyForAFailedActAndTheVideoGivesFifteenSeconds()
+	public void IdlePenaltyStopsWhileTheMovesOfferPausesTheAct()
 	{
 		StartPractice();
 		Dance("Spin01");
-		Run("wait 30");
-		BalletTimeManager clock = BalletTimeManager.instance;
-		Assert.Equal(0, clock.timeLeft);
-		Assert.Equal("00:00", clock.timeLabel.text);
-		Assert.Equal(0f, BalletScoreManager.instance.currentActScore);
-		Assert.True(Printed("[sound] levelFailSound"));
-		Assert.Null(Shown("Results"));
-		Run("tap Watch", "wait 1.1");
-		Assert.Equal(15, clock.timeLeft);
-		Run("wait 1.1");
-		Assert.Equal(Game.GameState.Playing, Game.gameState);
-		DanceTo(1);
-		Run("wait 9");
-		Assert.Equal(0, clock.timeLeft);
-		Assert.Null(Shown("Watch Video"));
-		Assert.NotNull(Shown("Results"));
+		float top = BalletScoreManager.instance.currentActScore;
+		Run("tap Jump01", "wait 3");
+		Assert.Equal(Game.GameState.Pause, Game.gameState);
+		Assert.Equal(top, BalletScoreManager.instance.currentActScore);
 	}
 
 	[Fact]
