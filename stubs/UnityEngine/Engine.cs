@@ -433,11 +433,6 @@ namespace UnityEngine
 			invokes.RemoveAll(i => ReferenceEquals(i.target, target) && (method == null || i.method == method));
 		}
 
-		internal static bool IsInvoking(MonoBehaviour target, string method)
-		{
-			return invokes.Exists(i => ReferenceEquals(i.target, target) && i.method == method);
-		}
-
 		/// <summary>Due calls in time order; they fire only while their object is active.</summary>
 		static void RunInvokes()
 		{

@@ -97,7 +97,6 @@ namespace UnityEngine
 			return true;
 		}
 
-		public bool isPlaying { get { return playing != null; } }
 		public string playingClip { get { return playing; } }
 
 		public bool IsPlaying(string name)

@@ -17,7 +17,6 @@ namespace UnityEngine
 		public static float unscaledDeltaTime { get { return Engine.FrameTime; } }
 		public static float time { get { return scaledTime; } }
 		public static float realtimeSinceStartup { get { return realTime; } }
-		public static int frameCount { get { return Engine.frame; } }
 
 		public static float timeScale
 		{

@@ -47,11 +47,9 @@ namespace UnityEngine
 		public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() << 2 ^ z.GetHashCode() >> 2; }
 
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
-		public float magnitude { get { return (float)Math.Sqrt(sqrMagnitude); } }
 
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return LerpUnclamped(a, b, Mathf.Clamp01(t)); }
 		public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) { return a + (b - a) * t; }
-		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 
 		public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1})", x, y, z); }
 	}
@@ -81,7 +79,6 @@ namespace UnityEngine
 		}
 
 		public static Color white { get { return new Color(1f, 1f, 1f); } }
-		public static Color black { get { return new Color(0f, 0f, 0f); } }
 		public static Color red { get { return new Color(1f, 0f, 0f); } }
 
 		public static bool operator ==(Color x, Color y) { return x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a; }
@@ -108,12 +105,7 @@ namespace UnityEngine
 		public const float PI = (float)Math.PI;
 
 		public static float Floor(float f) { return (float)Math.Floor(f); }
-		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 		public static int RoundToInt(float f) { return (int)Math.Round(f); }
-		public static float Abs(float f) { return Math.Abs(f); }
-		public static float Sin(float f) { return (float)Math.Sin(f); }
-		public static float Cos(float f) { return (float)Math.Cos(f); }
-		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
 		public static float Max(float a, float b) { return a > b ? a : b; }
 		public static int Max(int a, int b) { return a > b ? a : b; }
 		public static float Min(float a, float b) { return a < b ? a : b; }
@@ -140,11 +132,6 @@ namespace UnityEngine
 				return target;
 			return current + Math.Sign(target - current) * maxDelta;
 		}
-
-		public static bool Approximately(float a, float b)
-		{
-			return Math.Abs(a - b) < 1e-6f;
-		}
 	}
 
 	public static class Random
@@ -161,8 +148,6 @@ namespace UnityEngine
 		{
 			return min + (float)generator.NextDouble() * (max - min);
 		}
-
-		public static float value { get { return (float)generator.NextDouble(); } }
 	}
 
 	public struct Keyframe
@@ -198,12 +183,6 @@ namespace UnityEngine
 			return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
 		}
 
-		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-		{
-			float slope = (valueEnd - valueStart) / (timeEnd - timeStart);
-			return new AnimationCurve(new Keyframe(timeStart, valueStart, slope, slope), new Keyframe(timeEnd, valueEnd, slope, slope));
-		}
-
 		public float Evaluate(float time)
 		{
 			if (keys == null || keys.Length == 0)
@@ -233,11 +212,6 @@ namespace UnityEngine
 		public static void Log(object message)
 		{
 			Engine.Print(Convert.ToString(message));
-		}
-
-		public static void LogWarning(object message)
-		{
-			Engine.Print("Warning: " + message);
 		}
 
 		public static void LogError(object message)
