@@ -50,9 +50,9 @@ public class GameplayUIController : MonoBehaviour
 	}
 
     /// <summary>
-    /// Back key: after the act ends it skips the video offer; otherwise a time scale of 1 means
-    /// nothing is paused, so it opens pause, and any other scale closes whichever of pause or the
-    /// moves offer is showing.
+    /// Back key: after the act ends it skips the video offer; otherwise a time scale of 1 with no
+    /// moves offer open means nothing is paused, so it opens pause, and else it closes whichever of
+    /// pause or the moves offer is showing.
     /// </summary>
     void Update()
     {
@@ -69,7 +69,7 @@ public class GameplayUIController : MonoBehaviour
                 }
                 else
                 {
-                    if (Time.timeScale == 1.0f)
+                    if (Time.timeScale == 1.0f && movesIAPPanel.activeSelf == false)
                     {
                         EnablePauseScreen();
                     }

@@ -97,6 +97,11 @@ public class MainMenuScreenScript : MonoBehaviour
 			
 			mainMenuCameraPosition = CameraPosition.MainScreen;
 		}
+		else if(mainMenuCameraPosition == CameraPosition.ShopScreen)
+		{
+			ScreenHandler.instance.ShowStorePopup();
+			mainMenuCameraPosition = CameraPosition.MainScreen;
+		}
 	}
 	
 	public void PlayButtonPressed()

@@ -16,6 +16,7 @@ public class PauseScreenScript : MonoBehaviour
 	/// </summary>
 	void OnEnable ()
     {
+		instance = this;
 		Time.timeScale = 0f;
 	}
 	

@@ -44,7 +44,6 @@ public class PlayerMovementScript : MonoBehaviour
 
 	internal void ActFinished()
 	{
-		CancelInvoke("PlayerIsIdle");
 		PlayerAnimationScript.instance.IdleAnimation();
 	}
 }

@@ -33,7 +33,7 @@ public class TutorialButtonScript : MonoBehaviour {
 	{
 		//Check tutorial status
 		Game.isTutorialOn = !Game.isTutorialOn;
-		if(Game.isTutorialOn)
+		if(!Game.isTutorialOn)
 		{
 			Game.isTutorialPlayed = 1;
 			Game.SaveGameSettings();

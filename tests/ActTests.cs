@@ -96,7 +96,9 @@ public class ActTests : GameTest
 	public void TheClockWarnsThenAFailedActOffersMoreTime()
 	{
 		StartPractice();
-		Run("wait 31");
+		Run("wait 20");
+		Dance("Spin01", "Spin02", "Spin03");
+		Run("wait 8");
 		Assert.Equal(2, Count("[sound] warningBellSound"));
 		Assert.Equal(9, Count("[sound] clockTickSound"));
 		Assert.True(Printed("[sound] levelFailSound"));
@@ -105,9 +107,13 @@ public class ActTests : GameTest
 		Assert.True(Printed("[ad] rewarded video"));
 		Assert.Null(Shown("Watch Video"));
 		Assert.Equal(15, BalletTimeManager.instance.timeLeft);
+		float atTimeOver = Score;
 		Run("wait 2");
 		Assert.Equal(Game.GameState.Playing, Game.gameState);
 		Assert.Equal(14, BalletTimeManager.instance.timeLeft);
+		// Idle seconds cost 0.2 in the extra time too.
+		Run("wait 3");
+		Assert.Equal(atTimeOver - 0.8f, Score, 3);
 		// A pass in the extra time ends in the results, with no second offer.
 		DanceMoves(7);
 		Run("wait 8");
@@ -192,8 +198,10 @@ public class ActTests : GameTest
 		Assert.NotNull(Shown("Main Menu Panel"));
 		OpenMap();
 		Run("tap Map/0", "wait 2.5", "tap Shop", "wait 1");
-		Assert.NotNull(Shown("Main Menu Panel"));
+		Assert.NotNull(Shown("UI Root/Store"));
+		Run("tap Store/Back");
 		Assert.Null(Shown("UI Root/Store"));
+		Assert.NotNull(Shown("Main Menu Panel"));
 	}
 
 	[Fact]
@@ -228,9 +236,11 @@ public class ActTests : GameTest
 		Run("tap Tutorial", "wait 1");
 		Assert.True(Game.isTutorialOn);
 		Assert.NotNull(Shown("Tutorial Text"));
+		Assert.False(Printed("[alert]"));
 		Run("tap Tutorial", "wait 1");
 		Assert.False(Game.isTutorialOn);
 		Assert.Null(Shown("Tutorial Text"));
+		Assert.True(Printed("[alert] Tutorial Mode Off"));
 	}
 
 	[Fact]
@@ -243,20 +253,28 @@ public class ActTests : GameTest
 		Run("back");
 		Assert.Null(Shown("Pause Screen"));
 		Assert.Equal(1f, Time.timeScale);
+		// The HUD's pause popup leaves the back key on the pause that is showing.
+		Run("tap Pause", "tap Pause Popup(Clone)/Back", "back", "wait 0.5");
+		Assert.Equal(Vector3.one, Shown("Pause Screen").transform.localScale);
+		Run("back");
+		Assert.Null(Shown("Pause Screen"));
+		Assert.Equal(1f, Time.timeScale);
 		Run("wait 31", "back", "wait 1.1");
 		Assert.Null(Shown("Watch Video"));
 		Assert.NotNull(Shown("Results"));
 	}
 
 	[Fact]
-	public void BackClosesTheMovesOfferUnderThePause()
+	public void BackClosesTheMovesOfferThenPausesAgain()
 	{
 		StartPractice();
 		Run("tap Jump01", "wait 1", "back");
-		Assert.NotNull(Shown("Pause Screen"));
-		Run("back");
 		Assert.Null(Shown("Unlock Moves"));
+		Assert.Null(Shown("Pause Screen"));
 		Assert.Equal(Game.GameState.Playing, Game.gameState);
+		Run("back");
+		Assert.NotNull(Shown("Pause Screen"));
+		Assert.Equal(0f, Time.timeScale);
 	}
 
 	[Fact]
