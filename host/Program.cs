@@ -95,11 +95,11 @@ public static class Host
 			Engine.Print("No active object " + path + ".");
 			return;
 		}
-		// A touch reaches only what the screen shows: nothing scaled to zero.
+		// A touch reaches only what the screen shows: nothing scaled to zero or inside a widget of width 0.
 		Transform hidden = ScaledToZero(go);
 		if (hidden != null)
 		{
-			Engine.Print(path + " is not shown (" + hidden.name + " is scaled to zero): not touched.");
+			Engine.Print(path + " is not shown (" + hidden.name + " is scaled to zero or 0 wide): not touched.");
 			return;
 		}
 		go.SendMessage("OnMouseDown");
@@ -112,13 +112,14 @@ public static class Host
 	{
 		for (Transform t = go.transform; t != null; t = t.parent)
 		{
-			if (t.localScale.x == 0f || t.localScale.y == 0f)
+			UIWidget widget = t.GetComponent<UIWidget>();
+			if (t.localScale.x == 0f || t.localScale.y == 0f || (widget != null && widget.width == 0))
 				return t;
 		}
 		return null;
 	}
 
-	/// <summary>Each object the screen shows, as parent/name, with its text, sprite, value or button.</summary>
+	/// <summary>Each object the screen shows, as parent/name, with its text, sprite or texture, value, button or music.</summary>
 	static void Show()
 	{
 		foreach (GameObject go in Engine.SceneObjects())
@@ -130,10 +131,17 @@ public static class Host
 				parts.Add("\"" + label.text + "\"");
 			foreach (UISprite sprite in go.GetComponents<UISprite>())
 				parts.Add("[" + sprite.spriteName + "]");
+			foreach (UITexture texture in go.GetComponents<UITexture>())
+				parts.Add("[" + (texture.mainTexture != null ? texture.mainTexture.name : "") + "]");
 			foreach (UIProgressBar bar in go.GetComponents<UIProgressBar>())
 				parts.Add(bar.value.ToString("0.00"));
 			foreach (UIButton button in go.GetComponents<UIButton>())
 				parts.Add(button.enabled ? "button" : "button, disabled");
+			foreach (AudioSource source in go.GetComponents<AudioSource>())
+			{
+				if (source.playOnAwake)
+					parts.Add(source.mute || source.volume <= 0f ? "muted" : "playing");
+			}
 			if (parts.Count > 0)
 				Engine.Print("  " + (go.transform.parent == null ? "" : go.transform.parent.name + "/") + go.name + ": " + string.Join(" ", parts));
 		}

@@ -1,4 +1,5 @@
-// Stand-in for the local notifications plug-in: notifications are printed and kept pending by id.
+// Stand-in for the local notifications plug-in: notifications are printed and kept pending by id; a cancelled
+// pending one is printed too.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -36,6 +37,7 @@ public static class LocalNotification
 
 	public static void CancelNotification(int id)
 	{
-		pending.Remove(id);
+		if (pending.Remove(id))
+			Engine.Print("[notification] " + id + " cancelled");
 	}
 }

@@ -34,8 +34,9 @@ public class ActTests : GameTest
 		Assert.Equal("Walk", dancer.playingClip);
 		Assert.Equal(Game.GameState.Start, Game.gameState);
 		Assert.Equal(1.12f, Shown("Practice(Clone)").transform.localScale.x);
-		Assert.False(Shown("Theme Music 30").GetComponent<AudioSource>().mute);
-		Assert.True(Shown("Theme Music 60").GetComponent<AudioSource>().mute);
+		Run("show");
+		Assert.True(Printed("  Theme Music 30: playing"));
+		Assert.True(Printed("  Theme Music 60: muted"));
 		Run("wait 2.5");
 		Assert.Equal("Idle", dancer.playingClip);
 		Assert.Equal(Game.GameState.Playing, Game.gameState);
@@ -48,8 +49,9 @@ public class ActTests : GameTest
 		Assert.Equal(Game.GameState.Playing, Game.gameState);
 		Assert.False(BalletTimeManager.instance.isUpdating);
 		Assert.Equal(1f, Shown("USA(Clone)").transform.localScale.x);
-		Assert.True(Shown("Theme Music 30").GetComponent<AudioSource>().mute);
-		Assert.True(Shown("Theme Music 60").GetComponent<AudioSource>().mute);
+		Run("show");
+		Assert.True(Printed("  Theme Music 30: muted"));
+		Assert.True(Printed("  Theme Music 60: muted"));
 	}
 
 	[Fact]

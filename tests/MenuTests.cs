@@ -42,10 +42,15 @@ public class MenuTests : GameTest
 	public void MainMenuButtonsOpenTheirScreensAndKeepTheAudioSettings()
 	{
 		Boot();
+		// The mini panel starts closed: its buttons can't be touched.
+		Run("tap Music", "show");
+		Assert.Equal(1, AudioSettingsNGUI.musicStatus);
+		Assert.True(Printed("  Main Menu Panel/Menu Music: playing"));
 		Run("tap Settings", "wait 0.5");
 		Assert.Equal(400, Shown("Settings Mini Panel").GetComponent<UIWidget>().width);
-		Run("tap Sound", "tap Music");
-		Assert.True(Shown("Menu Music").GetComponent<AudioSource>().mute);
+		Run("tap Music", "show");
+		Assert.True(Printed("  Main Menu Panel/Menu Music: muted"));
+		Run("tap Sound");
 		Assert.Equal(0f, Shown("Sounds/buttonTapSound").GetComponent<AudioSource>().volume);
 		Run("tap Rate", "tap For Parents", "tap More Games");
 		Assert.True(Printed("[open url] " + GameVariables.storeURL));

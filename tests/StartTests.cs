@@ -112,6 +112,7 @@ public class StartTests : GameTest
 		Assert.Equal(DayOfWeek.Friday, LocalNotification.Pending[18].FireTime.DayOfWeek);
 		Run("resume");
 		Assert.Empty(LocalNotification.Pending);
+		Assert.Equal(12, Engine.Lines.Count(line => line.StartsWith("[notification] ") && line.EndsWith(" cancelled")));
 		OpenMap();
 		Assert.NotNull(Shown("Bonus Stage Popup"));
 		Run("tap Bonus Stage Popup/Close", "pause", "resume");

@@ -16,7 +16,14 @@ public class UIWidget : MonoBehaviour
 public class UISprite : UIWidget
 {
 	public string spriteName;
-	public float fillAmount = 1f;
+	[SerializeField] float mFillAmount = 1f;
+
+	/// <summary>Kept within 0 to 1, as NGUI keeps it.</summary>
+	public float fillAmount
+	{
+		get { return mFillAmount; }
+		set { mFillAmount = Mathf.Clamp01(value); }
+	}
 }
 
 public class UILabel : UIWidget

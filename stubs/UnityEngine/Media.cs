@@ -1,5 +1,6 @@
 // Stand-in for Unity's sound, animation, particle, camera, renderer, texture and GUI classes: plain
-// objects that keep their state and draw nothing; a played sound prints a line.
+// objects that keep their state and draw nothing; a played sound prints a line, and a source that plays
+// on awake plays when its object wakes.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -14,7 +15,14 @@ namespace UnityEngine
 		public AudioClip clip;
 		public bool mute;
 		public float volume = 1f;
+		public bool playOnAwake;
 		bool playing;
+
+		void Awake()
+		{
+			if (playOnAwake)
+				Play();
+		}
 
 		public bool isPlaying { get { return playing; } }
 
