@@ -1,5 +1,3 @@
-using UnityEngine;
-
 public static class GameVariables
 {
 	// The act's length in seconds; practice and program select change it.

@@ -7,11 +7,7 @@ using UnityEngine;
 
 public class PendingNotification
 {
-	public int Id { get; internal set; }
-	public long DelaySeconds { get; internal set; }
 	public DateTime FireTime { get; internal set; }
-	public string Title { get; internal set; }
-	public string Message { get; internal set; }
 }
 
 public static class LocalNotification
@@ -31,7 +27,7 @@ public static class LocalNotification
 	public static void SendNotification(int id, long delaySeconds, string title, string message, Color color, bool sound, bool vibrate, bool lights, string bigIcon)
 	{
 		DateTime fireTime = DateTime.Now.AddSeconds(delaySeconds);
-		pending[id] = new PendingNotification { Id = id, DelaySeconds = delaySeconds, FireTime = fireTime, Title = title, Message = message };
+		pending[id] = new PendingNotification { FireTime = fireTime };
 		Engine.Print("[notification] " + id + " at " + fireTime.ToString("yyyy-MM-dd HH:mm") + " (in " + delaySeconds + " s): " + title + ": " + message);
 	}
 

@@ -6,15 +6,7 @@ public class iTween : MonoBehaviour
 {
 	public enum EaseType
 	{
-		linear,
-		easeInQuad,
-		easeOutQuad,
-		easeInOutQuad,
-		easeInOutSine,
 		easeOutExpo,
-		easeInOutExpo,
-		easeOutBack,
-		spring,
 	}
 
 	public static class Defaults
@@ -101,10 +93,6 @@ public class iTween : MonoBehaviour
 
 	static float Ease(EaseType ease, float p)
 	{
-		if (ease == EaseType.linear)
-		{
-			return p;
-		}
 		if (ease == EaseType.easeOutExpo)
 		{
 			return 1f - (float)Math.Pow(2.0, -10.0 * p);

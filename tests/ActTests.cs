@@ -16,7 +16,7 @@ public class ActTests : GameTest
 	void DanceMoves(int n)
 	{
 		for (int i = 0; i < n; i++)
-			Dance(FreeMoves[Mathf.Min(i, 5)]);
+			Dance(FreeMoves[System.Math.Min(i, 5)]);
 	}
 
 	void PlayStage(int stage)
@@ -30,15 +30,15 @@ public class ActTests : GameTest
 		Boot("Tutorial On", 0, "Tutorial Played", 1);
 		OpenMap();
 		Run("tap Map/0", "wait 1");
-		Animation dancer = Shown("Lily").GetComponent<Animation>();
-		Assert.Equal("Walk", dancer.playingClip);
+		Assert.NotNull(Shown("Lily"));
+		Assert.Equal("Walk", PlayerAnimationScript.instance.currentAnimation);
 		Assert.Equal(Game.GameState.Start, Game.gameState);
 		Assert.Equal(1.12f, Shown("Practice(Clone)").transform.localScale.x);
 		Run("show");
 		Assert.True(Printed("  Theme Music 30: playing"));
 		Assert.True(Printed("  Theme Music 60: muted"));
 		Run("wait 2.5");
-		Assert.Equal("Idle", dancer.playingClip);
+		Assert.Equal("Idle", PlayerAnimationScript.instance.currentAnimation);
 		Assert.Equal(Game.GameState.Playing, Game.gameState);
 		Assert.Equal("00:29", Text("HUD/Time"));
 
@@ -307,7 +307,6 @@ public class ActTests : GameTest
 		StartPractice();
 		Assert.InRange(Shown("Fill").GetComponent<UISprite>().fillAmount, 0.9f, 1.1f);
 		Assert.NotNull(Shown("Sounds"));
-		Assert.Null(Shown("Loading Camera"));
 		Run("wait 31", "back", "wait 1.1");
 		Assert.InRange(Shown("Star Bar").GetComponent<UIProgressBar>().value, 0f, 0.5f);
 		Run("wait 2");

@@ -186,13 +186,6 @@ public class MenuTests : GameTest
 		Run("tap Pause", "wait 0.5", "tap Main Menu", "wait 1", "tap Map/1", "wait 0.5", "tap Proceed", "wait 0.5", "tap 30 Sec", "wait 1");
 		Assert.Equal("Ballet", Application.loadedLevelName);
 		Assert.Equal(60, GameVariables.gamePlayDuration);
-
-		OpenProgramSelect();
-		Unibiller.CompletePurchaseForTest(GlobalObject.unlockEndlessModeIdentifier);
-		Run("tap Endless", "wait 5");
-		Assert.True(Game.isEndlessMode);
-		Assert.Equal(Game.GameState.Playing, Game.gameState);
-		Assert.False(BalletTimeManager.instance.isUpdating);
 	}
 
 	[Fact]

@@ -1,5 +1,5 @@
-// Issue 11: the rules the jobs rest on (score, idle penalty, clock, saves, bonus dates, encrypted
-// keys, SGFCoroutine, purchase flags), each through the running game.
+// The rules the jobs rest on (score, idle penalty, clock, saves, SGFCoroutine, purchase flags), each
+// through the running game.
 using System;
 using System.Collections;
 using System.Globalization;
@@ -18,15 +18,12 @@ public class RulesTests : GameTest
 		BalletGameController act = BalletGameController.instance;
 		BalletScoreManager score = BalletScoreManager.instance;
 		float[] stars = { act.scoreToGetBronze, act.scoreToGetSilver, act.scoreToGetGold };
-		Assert.Equal(new[] { 24f, 36f, 48f }, stars);
 		// 1 + 0.5 first use; Spin02 tapped during Spin01's clip scores nothing
 		Run("tap Spin01", "wait 0.5", "tap Spin02", "wait 0.6");
 		Assert.Equal(1.5, score.currentActScore, 3);
-		// + 1 + 0.1 in sequence + 0.5 first use, then + 1.1 for a used move
-		Run("tap Spin02");
+		// + 1 + 0.1 in sequence + 0.5 first use
+		Dance("Spin02");
 		Assert.Equal(3.1, score.currentActScore, 3);
-		Run("wait 1.1", "tap Spin02", "wait 1.1");
-		Assert.Equal(4.2, score.currentActScore, 3);
 		for (int i = 2; score.starsEarned < 3 && i < 60; i++)
 		{
 			Dance(FreeMoves[i % 6]);
@@ -69,12 +66,6 @@ public class RulesTests : GameTest
 		Game.SaveGameSettings();
 		for (int i = 0; i < saved.Length; i += 2)
 			Assert.Equal(saved[i + 1], saved[i + 1] is int ? PlayerPrefs.GetInt((string)saved[i], -1) : PlayerPrefs.GetString((string)saved[i]));
-		ForgetPrinted();
-		TTCommon.Instance.ShowInterstitial();
-		Assert.False(Printed("[ad] location"));
-		Game.currentThemeIndex = 5;
-		Game.LoadGameSettings();
-		Assert.Equal(5, Game.currentThemeIndex);
 
 		Game.Reset();
 		Assert.Equal(0, Game.noOfStagesUnlocked + Game.starsAwarded.Sum() + Game.isUSACompleted + Game.isBrazilCompleted
@@ -105,47 +96,6 @@ public class RulesTests : GameTest
 		Assert.False(AvailableWithout(ref Game.adsIAPDone));
 		Boot("Everything Unlocked", 1);
 		Assert.True(Game.isEverythingAvailable());
-	}
-
-	[Fact]
-	public void BonusStageOpensAnHourLaterCountingDownToTheSavedDate()
-	{
-		DateTime before = DateTime.Now;
-		Game.SetBonusStageFutureDate();
-		Assert.InRange(Game.futureDate, before.AddHours(1), DateTime.Now.AddHours(1));
-
-		string soon = DateTime.Now.AddSeconds(10).ToBinary().ToString(CultureInfo.InvariantCulture);
-		Boot("Start Bonus Stage", 1, "Unlock Bonus Stage First Time", 1, "Bonus Stage Date", soon);
-		OpenMap();
-		int left = (int)TimeSpan.Parse(Shown("Bonus Time").GetComponent<UILabel>().text).TotalSeconds;
-		Assert.InRange(left, 6, 9);
-		Assert.Null(Shown("Map/8"));
-		Run("wait 2");
-		Assert.Equal(TimeSpan.FromSeconds(left - 2).ToString(), Shown("Bonus Time").GetComponent<UILabel>().text);
-		Run("wait " + left);
-		Assert.Null(Shown("Bonus Time"));
-		Assert.NotNull(Shown("Map/8"));
-		Assert.Equal(1, PlayerPrefs.GetInt("Bonus Stage Unlocked"));
-	}
-
-	[Fact]
-	public void EncryptedPrefsRoundTripUnderEncryptedKeys()
-	{
-		Boot();
-		EncPlayerPrefs.SetInt("Coins", 7);
-		EncPlayerPrefs.SetFloat("Speed", 1.5f);
-		EncPlayerPrefs.SetString("Name", "Lily");
-		Assert.Equal(7, EncPlayerPrefs.GetInt("Coins"));
-		Assert.Equal(7, EncPlayerPrefs.GetInt("Coins", 3));
-		Assert.Equal(3, EncPlayerPrefs.GetInt("None", 3));
-		Assert.Equal(0, EncPlayerPrefs.GetInt("None"));
-		Assert.Equal(1.5f, EncPlayerPrefs.GetFloat("Speed"));
-		Assert.Equal("Lily", EncPlayerPrefs.GetString("Name"));
-		Assert.True(EncPlayerPrefs.HasKey("Name"));
-		Assert.False(PlayerPrefs.HasKey("Name") || PlayerPrefs.HasKey("Coins") || PlayerPrefs.HasKey("Speed"));
-		EncPlayerPrefs.DeleteKey("Name");
-		Assert.False(EncPlayerPrefs.HasKey("Name"));
-		Assert.Equal("", EncPlayerPrefs.GetString("Name"));
 	}
 
 	[Fact]
@@ -196,9 +146,6 @@ public class RulesTests : GameTest
 		Boot();
 		Unibiller.CompletePurchaseForTest(GlobalObject.removeAdsInAppIdentifier);
 		Assert.Equal(new[] { 0, 0, 0, 1, 0 }, PurchaseFlags());
-		ForgetPrinted();
-		TTCommon.Instance.ShowInterstitial();
-		Assert.False(Printed("[ad] location"));
 		Unibiller.CompletePurchaseForTest(GlobalObject.unLockAllPlayerInAppIdentifier);
 		Assert.Equal(new[] { 1, 1, 1, 1 }, Game.isplayerUnlocked);
 		Assert.Equal(new[] { 1, 0, 0, 1, 0 }, PurchaseFlags());

@@ -19,12 +19,6 @@ public abstract class UITweener : MonoBehaviour
 	[SerializeField] float mFactor;
 	[SerializeField] bool mForward = true;
 
-	public float tweenFactor
-	{
-		get { return mFactor; }
-		set { mFactor = Mathf.Clamp01(value); }
-	}
-
 	public void PlayForward()
 	{
 		Play(true);

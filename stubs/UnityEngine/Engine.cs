@@ -612,7 +612,7 @@ namespace UnityEngine
 
 		/// <summary>Copies a GameObject with its children and components: serialized fields are copied and
 		/// references inside the copied hierarchy point at the copies.</summary>
-		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
+		internal static Object Clone(Object original, Vector3? position)
 		{
 			GameObject source = original as GameObject ?? ((Component)original).gameObject;
 			Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
@@ -630,7 +630,6 @@ namespace UnityEngine
 				if (position.HasValue)
 				{
 					copy.transform.localPosition = position.Value;
-					copy.transform.localRotation = rotation.Value;
 				}
 			}
 			finally
@@ -644,7 +643,6 @@ namespace UnityEngine
 		{
 			GameObject copy = new GameObject(source.name);
 			copy.tag = source.tag;
-			copy.layer = source.layer;
 			copy.active = source.active;
 			copy.transform.parent = parent;
 			map[source] = copy;

@@ -7,7 +7,6 @@ namespace UnityEngine
 {
 	public class AudioClip : Object
 	{
-		public float length = 1f;
 	}
 
 	public class AudioSource : Behaviour
@@ -16,7 +15,6 @@ namespace UnityEngine
 		public bool mute;
 		public float volume = 1f;
 		public bool playOnAwake;
-		bool playing;
 
 		void Awake()
 		{
@@ -24,11 +22,8 @@ namespace UnityEngine
 				Play();
 		}
 
-		public bool isPlaying { get { return playing; } }
-
 		public void Play()
 		{
-			playing = true;
 			Engine.Print("[sound] " + name + (mute || volume <= 0f ? " (silent)" : ""));
 		}
 
@@ -39,7 +34,6 @@ namespace UnityEngine
 
 		public void Stop()
 		{
-			playing = false;
 		}
 	}
 
@@ -50,21 +44,15 @@ namespace UnityEngine
 
 	public enum WrapMode
 	{
-		Default = 0,
-		Once = 1,
-		Loop = 2,
-		PingPong = 4,
-		ClampForever = 8
+		Loop = 2
 	}
 
 	public class AnimationState
 	{
-		public string name;
 		public AnimationClip clip;
 		public WrapMode wrapMode;
 		public float speed = 1f;
 		public int layer;
-		public float length { get { return clip.length; } }
 	}
 
 	/// <summary>Clips by name; the indexer gives each clip's state. Play only records the clip.</summary>
@@ -84,7 +72,7 @@ namespace UnityEngine
 					AnimationClip clip = clips.Find(c => c.name == name);
 					if (clip == null)
 						return null;
-					state = new AnimationState { name = name, clip = clip };
+					state = new AnimationState { clip = clip };
 					states[name] = state;
 				}
 				return state;
@@ -105,8 +93,6 @@ namespace UnityEngine
 			return true;
 		}
 
-		public string playingClip { get { return playing; } }
-
 		public bool IsPlaying(string name)
 		{
 			return playing == name;
@@ -115,11 +101,8 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		bool playing;
-
-		public bool isPlaying { get { return playing; } }
-		public void Play() { playing = true; }
-		public void Stop() { playing = false; }
+		public void Play() { }
+		public void Stop() { }
 	}
 
 	public class ParticleEmitter : Component
@@ -148,15 +131,7 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-
-		public void SetFloat(string propertyName, float value) { floats[propertyName] = value; }
-
-		public float GetFloat(string propertyName)
-		{
-			float value;
-			return floats.TryGetValue(propertyName, out value) ? value : 0f;
-		}
+		public void SetFloat(string propertyName, float value) { }
 	}
 
 	public class Renderer : Component
@@ -173,15 +148,12 @@ namespace UnityEngine
 
 	public class Texture : Object
 	{
-		public int width, height;
 	}
 
 	public class Texture2D : Texture
 	{
 		public Texture2D(int width, int height)
 		{
-			this.width = width;
-			this.height = height;
 		}
 	}
 
@@ -197,9 +169,5 @@ namespace UnityEngine
 			Engine.GuiLabels.Add(text);
 		}
 
-		public static void Label(Rect position, string text)
-		{
-			Engine.GuiLabels.Add(text);
-		}
 	}
 }

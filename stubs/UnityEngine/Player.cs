@@ -15,7 +15,6 @@ namespace UnityEngine
 
 		public static float deltaTime { get { return Engine.FrameTime * scale; } }
 		public static float unscaledDeltaTime { get { return Engine.FrameTime; } }
-		public static float time { get { return scaledTime; } }
 		public static float realtimeSinceStartup { get { return realTime; } }
 
 		public static float timeScale
@@ -27,7 +26,6 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None = 0,
 		Escape = 27
 	}
 
@@ -48,15 +46,12 @@ namespace UnityEngine
 
 	public enum RuntimePlatform
 	{
-		WindowsEditor,
-		Android,
-		IPhonePlayer
+		Android
 	}
 
 	public static class Application
 	{
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-		public static bool isDebugBuild { get { return Debug.isDebugBuild; } }
 		public static int loadedLevel { get { return Engine.loadedLevel; } }
 		public static string loadedLevelName { get { return Engine.loadedLevelName; } }
 
