@@ -96,7 +96,7 @@ public static class Host
 			return;
 		}
 		// A touch reaches only what the screen shows: nothing scaled to zero or inside a widget of width 0.
-		Transform hidden = ScaledToZero(go);
+		Transform hidden = HiddenBy(go);
 		if (hidden != null)
 		{
 			Engine.Print(path + " is not shown (" + hidden.name + " is scaled to zero or 0 wide): not touched.");
@@ -108,7 +108,8 @@ public static class Host
 		Engine.Frame();
 	}
 
-	static Transform ScaledToZero(GameObject go)
+	/// <summary>The object or parent that hides go: scaled to zero, or a widget of width 0; null when it is shown.</summary>
+	static Transform HiddenBy(GameObject go)
 	{
 		for (Transform t = go.transform; t != null; t = t.parent)
 		{
@@ -124,7 +125,7 @@ public static class Host
 	{
 		foreach (GameObject go in Engine.SceneObjects())
 		{
-			if (!go.activeInHierarchy || ScaledToZero(go) != null)
+			if (!go.activeInHierarchy || HiddenBy(go) != null)
 				continue;
 			List<string> parts = new List<string>();
 			foreach (UILabel label in go.GetComponents<UILabel>())
