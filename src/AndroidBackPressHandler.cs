@@ -2,6 +2,8 @@ using UnityEngine;
 
 public class AndroidBackPressHandler : MonoBehaviour
 {
+	bool isQuitAlertShown;
+
 	public AndroidBackPressHandler()
 	{
 		
@@ -60,7 +62,8 @@ public class AndroidBackPressHandler : MonoBehaviour
 			else if(ScreenHandler.instance.mainMenuPanel.activeSelf)
 			{
 				// The button labelled Yes is the one that quits, matched by text in
-				// OnAlertButtonClicked.
+				// OnAlertButtonClicked while this prompt is the open alert.
+				isQuitAlertShown = true;
 				EtceteraAndroid.showAlert("Quit Game","Are you sure ?","No","Yes");
 			}
 		}
@@ -68,16 +71,17 @@ public class AndroidBackPressHandler : MonoBehaviour
 	
 	/// <summary>
 	/// This handler receives every Etcetera alert, including ones shown by NativeAlertManager, so
-	/// any alert with a Yes button quits the game.
+	/// Yes quits the game only when it answers the quit prompt.
 	/// </summary>
 	void OnAlertButtonClicked(string buttonString)
 	{
 		Debug.Log("I'm in here");
-		if(buttonString=="Yes")
+		if(isQuitAlertShown && buttonString=="Yes")
 		{
 			Debug.Log("Closing game.");
 			Application.Quit();
 		}
+		isQuitAlertShown = false;
 	} 
 	
 	internal void QuitGame()

@@ -42,11 +42,13 @@ public class BonusStageLock : MonoBehaviour
     }
 	void Awake ()
 	{
-		// The object outlives scene loads. A later copy keeps its own object alive but does not
-		// replace instance.
+		// The object outlives scene loads. A copy from a later load of its scene destroys itself,
+		// so the first stays the instance.
 		DontDestroyOnLoad (gameObject);
 		if (instance == null) {
 			instance = this;
+		} else {
+			Destroy (gameObject);
 		}
 	}
 
@@ -77,6 +79,7 @@ public class BonusStageLock : MonoBehaviour
         if(Game.bonusStageUnlocked == 1)
         {
             UnlockStage ();
+            return;
         }
 
         DateTime timeNow = DateTime.Now;
@@ -134,6 +137,8 @@ public class BonusStageLock : MonoBehaviour
 	}
 	void OnDestroy ()
 	{
-		instance = null;
+		if (instance == this) {
+			instance = null;
+		}
 	}
 }

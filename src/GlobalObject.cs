@@ -45,9 +45,8 @@ public class GlobalObject : MonoBehaviour
 			var timer = Time.realtimeSinceStartup+5.0f;
 			while(Time.realtimeSinceStartup <= timer && Unibiller.Initialised == false)
 			{
-				// This value is never positive (elapsed minus deadline), e.g. 1s in gives
-				// 0.05*(-4/5) = -0.04, so the bar stays at its start during the wait.
-				SetProgress(0.05f*((Time.realtimeSinceStartup-timer)/5.0f));
+				// The bar moves to 0.05 over the wait: 1s in gives 0.05*(1/5) = 0.01.
+				SetProgress(0.05f*((Time.realtimeSinceStartup-timer+5.0f)/5.0f));
 				yield return null;
 			}
 		}

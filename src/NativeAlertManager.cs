@@ -7,7 +7,7 @@ public class NativeAlertManager : MonoBehaviour {
 	internal static string _functionToInvoke=string.Empty;
 	internal static NativeAlertManager instance;
 
-	void Start()
+	void OnEnable()
 	{
 		instance = this;
 		EtceteraAndroidManager.alertButtonClickedEvent+= OnAlertButtonClicked;

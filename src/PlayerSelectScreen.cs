@@ -19,8 +19,8 @@ public class PlayerSelectScreen : MonoBehaviour
 		    instance = this;
 		}
 		
-		// Hidden here and again in HandleonPurchaseComplete, so the button stays hidden whether
-		// the purchase came before or during this screen.
+		// Hidden here, on each showing and in HandleonPurchaseComplete, so the button stays hidden
+		// whether the purchase came before, between or during this screen's showings.
 		if(Game.isPlayerPurchased == 1)
 		{
 			unlockAllPlayersButton.SetActive(false);
@@ -36,6 +36,10 @@ public class PlayerSelectScreen : MonoBehaviour
 	{
 		// Subscribed only while enabled, so a hidden screen does not react to purchases.
 		Unibiller.onPurchaseComplete += HandleonPurchaseComplete;
+		if(Game.isPlayerPurchased == 1)
+		{
+			unlockAllPlayersButton.SetActive(false);
+		}
 	}
 	
 	void OnDisable()

@@ -61,11 +61,9 @@ public class RateItHandler : MonoBehaviour
 		bootupCount = 0;
 		PlayerPrefs.SetInt("Bootup Count", bootupCount);
 		
-		// This is the loaded prefab asset, not the added copy, so SetActive changes the prefab
-		// itself.
 		var popupObject = (GameObject)Resources.Load("Panel - Rate");
 		// Needs an object tagged Root in the scene.
-		NGUITools.AddChild(GameObject.FindGameObjectWithTag ("Root"),popupObject);
+		popupObject = NGUITools.AddChild(GameObject.FindGameObjectWithTag ("Root"),popupObject);
 		popupObject.SetActive(true);
 	}
 	

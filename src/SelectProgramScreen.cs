@@ -55,7 +55,7 @@ public class SelectProgramScreen : MonoBehaviour {
     {
         Game.isEndlessMode = false;
         SoundFxManager.instance.buttonSound1.Play ();
-        GameVariables.gamePlayDuration = 60;
+        GameVariables.gamePlayDuration = 30;
         // Loading waits half a second, so the button sound plays before the scene is replaced.
         Invoke ("LoadGamePlay", 0.5f);
     }
@@ -64,7 +64,7 @@ public class SelectProgramScreen : MonoBehaviour {
     {
         Game.isEndlessMode = false;
         SoundFxManager.instance.buttonSound1.Play ();
-        GameVariables.gamePlayDuration = 120;
+        GameVariables.gamePlayDuration = 60;
         Invoke ("LoadGamePlay", 0.5f);
     }
 

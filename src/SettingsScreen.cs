@@ -18,12 +18,14 @@ public class SettingsScreen : MonoBehaviour {
     public void OnBackButtonPressed ()
     {
         iTween.ScaleTo (gameObject, Vector3.zero, 0.5f);
-        gameObject.SetActive (false);
+        Invoke ("DeactivateScreen", 0.5f);
     }
 
     void DeactivateScreen ()
     {
         gameObject.SetActive (false);
+        // Full size again for the next opening, which only activates the panel.
+        transform.localScale = Vector3.one;
     }
 
     public void MusicButtonClicked ()

@@ -206,11 +206,10 @@ public class StageSelectScreen : MonoBehaviour
         }
             
         // currentPlayerIndex must be valid for both arrays. MoveThoughtBubble turns these back
-        // off.
-        characters [Game.currentPlayerIndex].SetActive (true);
-        titles [Game.currentPlayerIndex].SetActive (true);
-
+        // off, so they show only when it runs.
         if (anyStagesWithStars) {
+            characters [Game.currentPlayerIndex].SetActive (true);
+            titles [Game.currentPlayerIndex].SetActive (true);
             StartCoroutine (MoveThoughtBubble (countStages, anyStagesWithStars));
         }
     }
@@ -242,8 +241,8 @@ public class StageSelectScreen : MonoBehaviour
 	void ShowCongratulationPopup ()
 	{
 		GameObject prefab = (GameObject)Resources.Load ("Panel - Game End");
-		NGUITools.AddChild (GameObject.FindGameObjectWithTag ("Root"), prefab);
-		prefab.SetActive (true);
+		GameObject popup = NGUITools.AddChild (GameObject.FindGameObjectWithTag ("Root"), prefab);
+		popup.SetActive (true);
 	}
 
 	public void OnBackButtonPressed ()

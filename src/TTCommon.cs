@@ -96,7 +96,12 @@ public class TTCommon : MonoBehaviour {
 	
 	//======================================================= UNITY METHODS
 	void Awake() {
-		// The latest instance wins, and DontDestroyOnLoad keeps it alive across scene loads.
+		// DontDestroyOnLoad keeps the first instance alive across scene loads; a copy from a later
+		// load of its scene removes itself and counts no launch.
+		if (Instance != null && Instance != this) {
+			Destroy(this);
+			return;
+		}
 		Instance = this;
 		DontDestroyOnLoad(gameObject);
 		
@@ -257,12 +262,12 @@ public class TTCommon : MonoBehaviour {
 	public void HideBannerAds() {
 		IPsdkBanners banner = PSDKMgr.Instance.GetBannersService();
 
-		// Also requires the SDK to report the banner active. If it isn't, the flag stays true and
-		// a later ShowBannerAds call does nothing.
+		// Hide is sent only when the SDK reports the banner active; the flag is cleared either way,
+		// so a later ShowBannerAds call shows it again.
 		if (_isBannerShown && banner != null && banner.IsActive()) {
 			PSDKMgr.Instance.GetBannersService().Hide();
-			_isBannerShown = false;
 		}
+		_isBannerShown = false;
 	}
 	
 	public void ShowAppShelf(string location=kMoreAppsKey) {
@@ -510,9 +515,11 @@ public class TTCommon : MonoBehaviour {
 				// event above has already been sent.
 				try {
 					string value = purchasedItem.localizedPriceString;
-					// Keeps only digits and dots from the localized price: "$1.99" becomes "1.99",
-					// but "1,99 €" becomes "199".
-					string amount = new string(value.Where(itemc => char.IsDigit(itemc) || itemc == '.').ToArray());
+					// Keeps only digits and the locale's decimal separator from the localized price,
+					// written as a dot: "$1.99", or "1,99 €" where the locale has a decimal comma,
+					// becomes "1.99".
+					string separator = System.Globalization.CultureInfo.CurrentCulture.NumberFormat.CurrencyDecimalSeparator;
+					string amount = new string(value.Where(itemc => char.IsDigit(itemc) || separator.IndexOf(itemc) >= 0).ToArray()).Replace(separator, ".");
 					af.ReportPurchase (amount, purchasedItem.isoCurrencySymbol);
 					DebugLog("AppsFlyer::ReportPurchase \u00AD " + amount + " " + purchasedItem.isoCurrencySymbol);
 				}

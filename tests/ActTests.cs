@@ -168,7 +168,7 @@ public class ActTests : GameTest
 		Unibiller.CompletePurchaseForTest(GlobalObject.removeAdsInAppIdentifier);
 		ForgetPrinted();
 		PlayStage(1);
-		DanceMoves(16);
+		DanceMoves(10);
 		Run("wait 45", "tap Results/Home", "wait 1.5");
 		Assert.NotNull(Shown("Unlock Moves"));
 		Assert.Equal(3, PlayerPrefs.GetInt("Stages Unlocked"));

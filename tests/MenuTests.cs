@@ -103,8 +103,13 @@ public class MenuTests : GameTest
 		Assert.Equal(0, AudioSettingsNGUI.musicStatus);
 		Assert.Equal(0, Game.soundStatus);
 		Assert.True(Printed("Credit Button pressed"));
-		Run("tap Settings Panel/Back");
+		// Back shrinks the panel, then hides it; it opens again at full size.
+		Run("tap Settings Panel/Back", "wait 0.1");
+		Assert.InRange(Shown("Settings Panel").transform.localScale.x, 0.01f, 0.99f);
+		Run("wait 0.5");
 		Assert.Null(Shown("Settings Panel"));
+		Run("tap Options");
+		Assert.Equal(Vector3.one, Shown("Settings Panel").transform.localScale);
 	}
 
 	[Fact]
@@ -182,10 +187,10 @@ public class MenuTests : GameTest
 		Assert.Null(Shown("Program Select"));
 		Run("tap Map/1", "wait 0.5", "tap Proceed", "wait 0.5", "tap 60 Sec", "wait 1");
 		Assert.Equal("Ballet", Application.loadedLevelName);
-		Assert.Equal(120, GameVariables.gamePlayDuration);
+		Assert.Equal(60, GameVariables.gamePlayDuration);
 		Run("tap Pause", "wait 0.5", "tap Main Menu", "wait 1", "tap Map/1", "wait 0.5", "tap Proceed", "wait 0.5", "tap 30 Sec", "wait 1");
 		Assert.Equal("Ballet", Application.loadedLevelName);
-		Assert.Equal(60, GameVariables.gamePlayDuration);
+		Assert.Equal(30, GameVariables.gamePlayDuration);
 	}
 
 	[Fact]
@@ -210,6 +215,10 @@ public class MenuTests : GameTest
 		Assert.NotNull(Shown("Map/8"));
 		Assert.NotNull(Shown("Bonus Stage Popup"));
 		Assert.Equal(1, Game.bonusStageUnlocked);
+		// Coming back from the background keeps it open.
+		Run("tap Bonus Stage Popup/Close", "pause", "resume", "wait 1.5");
+		Assert.NotNull(Shown("Map/8"));
+		Assert.Null(Shown("Bonus Timer"));
 
 		Boot("Start Bonus Stage", 1, "Unlock Bonus Stage First Time", 1, "Bonus Stage Date", Date(8));
 		OpenMap();

@@ -87,6 +87,10 @@ public class StartTests : GameTest
 		Back("Program Select", "Map");
 		Back("Map", "Main Menu Panel");
 		Assert.False(Printed("[alert]"));
+		// Yes on another alert does not quit.
+		NativeAlertManager.instance.ShowAlertWindowWithButtons("Sure?", "Go on?", "No", "Yes", "Yes", string.Empty, null);
+		Run("alert Yes");
+		Assert.False(Engine.QuitRequested);
 		Run("back");
 		Assert.True(Printed("[alert] Quit Game"));
 		Run("alert Yes");
