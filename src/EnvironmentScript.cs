@@ -29,12 +29,12 @@ public class EnvironmentScript : MonoBehaviour
     void ApplyCameraAspect()
     {
         float aspect = Camera.main.aspect;
-        float energyScale = 1.0f;
+        float aspectScale = 1.0f;
         // Wide screens at or above about 16:9 scale the scene up by 12 percent.
         if (aspect >= 1.77f)
         {
-            energyScale = 1.12f;
+            aspectScale = 1.12f;
         }
-        transform.localScale = new Vector3(energyScale, energyScale, 1);
+        transform.localScale = new Vector3(aspectScale, aspectScale, 1);
     }
 }

@@ -5,7 +5,7 @@ public class GameUIController : MonoBehaviour
 	public static GameUIController instance;
 	public GameObject pauseScreenPopup;	
 	internal bool isGoingToMainMenu;
-	internal bool tempRestart;
+	internal bool isRestartPending;
 	
 	internal float previousTimeScale=1.0f;
 	
@@ -24,7 +24,7 @@ public class GameUIController : MonoBehaviour
 		if(Game.gameState == Game.GameState.Finish || Game.gameState == Game.GameState.GameOver)
 			return;
 		
-		if(tempRestart) return;
+		if(isRestartPending) return;
 
         Instantiate(pauseScreenPopup,Vector3.zero,Quaternion.identity);
 	}

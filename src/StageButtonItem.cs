@@ -45,14 +45,14 @@ public class StageButtonItem : MonoBehaviour
         gameObject.AddComponent<TweenPosition> ();
         TweenPosition tween = gameObject.GetComponent<TweenPosition> ();
         tween.duration = 0.3f;
-        Vector3 beingPosition = transform.localPosition;
+        Vector3 startPosition = transform.localPosition;
         tween.style = UITweener.Style.PingPong;
         tween.animationCurve = AnimationCurve.EaseInOut (0f, 0f, 1f, 1f);
 
         // PingPong runs between 10 units below and 10 units above the start y, taking 0.3 s each
         // way.
-        tween.from = new Vector3 (beingPosition.x, beingPosition.y - 10, beingPosition.z);
-        tween.to = new Vector3 (beingPosition.x, beingPosition.y + 10, beingPosition.z);
+        tween.from = new Vector3 (startPosition.x, startPosition.y - 10, startPosition.z);
+        tween.to = new Vector3 (startPosition.x, startPosition.y + 10, startPosition.z);
     }
 
     internal void Refresh ()

@@ -519,7 +519,7 @@ public class TTCommon : MonoBehaviour {
 					// written as a dot: "$1.99", or "1,99 €" where the locale has a decimal comma,
 					// becomes "1.99".
 					string separator = System.Globalization.CultureInfo.CurrentCulture.NumberFormat.CurrencyDecimalSeparator;
-					string amount = new string(value.Where(itemc => char.IsDigit(itemc) || separator.IndexOf(itemc) >= 0).ToArray()).Replace(separator, ".");
+					string amount = new string(value.Where(character => char.IsDigit(character) || separator.IndexOf(character) >= 0).ToArray()).Replace(separator, ".");
 					af.ReportPurchase (amount, purchasedItem.isoCurrencySymbol);
 					DebugLog("AppsFlyer::ReportPurchase \u00AD " + amount + " " + purchasedItem.isoCurrencySymbol);
 				}

@@ -12,10 +12,10 @@ public class TutorialButtonScript : MonoBehaviour {
 	void Start () 
 	{
 		// Delayed by 0.1 s so that saved settings are loaded before the indicators are read.
-		Invoke("Start1",0.1f);
+		Invoke("ShowTutorialStatus",0.1f);
 	}
 	
-	void Start1()
+	void ShowTutorialStatus()
 	{
 		if(Game.isTutorialOn)
 		{
@@ -38,8 +38,8 @@ public class TutorialButtonScript : MonoBehaviour {
 			Game.isTutorialPlayed = 1;
 			Game.SaveGameSettings();
 			
-			// tempRestart blocks the pause button until the pending restart reloads the scene.
-			GameUIController.instance.tempRestart = true;
+			// isRestartPending blocks the pause button until the pending restart reloads the scene.
+			GameUIController.instance.isRestartPending = true;
 			Time.timeScale = 1f;
 			NativeAlertManager.instance.ShowAlertWindowWithButton("Tutorial Mode Off","Tutorial mode will now turn off. Tap the \"Tutorial\" button in the upper right if you want to turn tutorial mode back on.","OK");
 		
