@@ -56,9 +56,7 @@ public class BalletScoreManager : MonoBehaviour
 		PlayerMovementScript.instance.CancelInvoke("PlayerIsIdle");
 				
 		float sqScore = (sequenceMove) ? 0.1f : 0.0f;
-		float finalMoveScore = moveScore;		
-		
-		currentActScore += finalMoveScore + sqScore;
+		currentActScore += moveScore + sqScore;
 
         if (movePerformed[buttonID] == false)
 		{    			
@@ -120,8 +118,7 @@ public class BalletScoreManager : MonoBehaviour
 		currentActScore = currentActScore - 0.2f;
 		currentActScore = Mathf.Max(minScore, currentActScore);
 				
-        float sliderValue = currentActScore/BalletGameController.instance.maxScoreInCurrentAct;
-		scorebar.value = sliderValue;		
+		scorebar.value = currentActScore/BalletGameController.instance.maxScoreInCurrentAct;		
 	}
 	
 	void FinishMove()

@@ -46,8 +46,7 @@ class EncPlayerPrefs
         {
             // The int is stored as its decimal text so it can go through the same string
             // encryption as SetString values.
-            string temp = value.ToString();
-            PlayerPrefs.SetString(Encrypt(key), Encrypt(temp));
+            PlayerPrefs.SetString(Encrypt(key), Encrypt(value.ToString()));
         }
         else
         {
@@ -171,8 +170,7 @@ class EncPlayerPrefs
     /// <param name="defaultValue">Default value.</param>
     public static float GetFloat(string key, float defaultValue)
     {
-        float result = PlayerPrefs.GetFloat(Encrypt(key), defaultValue);
-        return result;
+        return PlayerPrefs.GetFloat(Encrypt(key), defaultValue);
     }
 
     /// <summary>

@@ -54,8 +54,6 @@ public class PlayerSelectScreen : MonoBehaviour
 
 	void PopulateScrollView()
 	{
-		int count = Game.playerNames.Length;
-		
 		for(int i=0;i < playerItemScripts.Length ;i++)
 		{
 			// The number of shown dancers comes from the assigned items, not from the name list.

@@ -7,7 +7,7 @@ public class ScaleContainer : MonoBehaviour
     public float aspect;
     void Start()
     {
-        aspect =  (float)Screen.width / (float)Screen.height;
+        aspect =  (float)Screen.width / Screen.height;
 
         // The x scale is aspect / 1.5, so a 3:2 screen keeps 1 and 16:9 (about 1.78) gives about
         // 1.19.
