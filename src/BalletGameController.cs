@@ -99,7 +99,7 @@ public class BalletGameController : MonoBehaviour
 
 			if (TTCommon.Instance != null && Game.adsIAPDone == 0)
 			{
-				TTCommon.Instance.ShowInterstitial("interstitial");
+				TTCommon.Instance.ShowInterstitial(TTCommon.kInterstitialKey);
 			}
             
             Application.LoadLevel("Main Menu");

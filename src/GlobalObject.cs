@@ -139,7 +139,7 @@ public class GlobalObject : MonoBehaviour
 	
 	public void MoreGames()
 	{
-		TTCommon.Instance.ShowAppShelf("moreApps");
+		TTCommon.Instance.ShowAppShelf(TTCommon.kMoreAppsKey);
 	}
 	
 	/// <summary>

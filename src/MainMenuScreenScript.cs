@@ -63,7 +63,7 @@ public class MainMenuScreenScript : MonoBehaviour
 		{
 			if(TTCommon.Instance != null)
 			{
-				TTCommon.Instance.ShowInterstitial("sessionStart");
+				TTCommon.Instance.ShowInterstitial(TTCommon.kSessionStartKey);
 			}
 			RateItHandler.instance.RateUsBootupCount();
 			

@@ -48,7 +48,7 @@ public class PauseScreenScript : MonoBehaviour
 
         if (TTCommon.Instance != null && Game.adsIAPDone == 0)
         {
-            TTCommon.Instance.ShowInterstitial("interstitial");
+            TTCommon.Instance.ShowInterstitial(TTCommon.kInterstitialKey);
         }
 
         MainMenuScreenScript.mainMenuCameraPosition = MainMenuScreenScript.CameraPosition.Map;

@@ -52,7 +52,7 @@ public class UnlockMovesPopup : MonoBehaviour
             // Interstitials are only shown when the ad-removal purchase has not been made.
             if (TTCommon.Instance != null && Game.adsIAPDone == 0)
             {
-                TTCommon.Instance.ShowInterstitial("interstitial");
+                TTCommon.Instance.ShowInterstitial(TTCommon.kInterstitialKey);
             }
             Application.LoadLevel("Main Menu");
         }        
