@@ -4,7 +4,7 @@ using UnityEngine;
 
 
 /**
- * SGFCourtine interface
+ * SGFCoroutine interface
  *
  * Functions are identical to [Coroutine](http://docs.unity3d.com/ScriptReference/Coroutine.html)
  */

@@ -284,7 +284,7 @@ public class TTCommon : MonoBehaviour {
 	}
 
 	//===============
-	// Listnerers
+	// Listeners
 	//===============  
 	void PSDKReady() {
 		// The SDK may raise ready more than once. Only the first call counts, while resume calls
